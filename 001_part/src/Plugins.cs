@@ -2,8 +2,36 @@ using UnityEngine;
 using System;
 using Prime31;
 
-public class AdMobManager : AbstractManager
-{}
+public class AdMobAndroidManager : AbstractManager
+{
+	public static event Action interstitialReceivedAdEvent;
+	public static event Action<string> interstitialFailedToReceiveAdEvent;
+	public static event Action interstitialDismissingScreenEvent;
+
+	void interstitialReceivedAd(string empty)
+	{
+		if(interstitialReceivedAdEvent != null)
+		{
+			interstitialReceivedAdEvent();
+		}
+	}
+
+	void interstitialFailedToReceiveAd(string error)
+	{
+		if(interstitialFailedToReceiveAdEvent != null)
+		{
+			interstitialFailedToReceiveAdEvent(error);
+		}
+	}
+
+	void interstitialDismissingScreen(string empty)
+	{
+		if(interstitialDismissingScreenEvent != null)
+		{
+			interstitialDismissingScreenEvent();
+		}
+	}
+}
 public static class AdMobUniversal
 {
 	private static bool canShowInterstitial = false;

@@ -138,7 +138,7 @@ public class AdManager : MonoBehaviour
 	public static void ShowBanner()
 	{
 		if (canShowAd)
-			AdMobUniversal.CreateBanner (string.Empty, AdMobAdType.SmartBanner, AdMobAdPos.BottomCenter);
+			AdMobUniversal.CreateBanner (string.Empty, AdMobAdType.SmartBannerLandscape, AdMobAdPos.BottomCenter);
 	}
 
 	public static void HideBanner()

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class VsAIModeManager : MonoBehaviour
+{
+	public static bool vsAImode, aiControl;
+}
