@@ -41,12 +41,15 @@ public abstract class HostTest : IDisposable
 	}
 
 	/// <summary>
-	/// The table's part for one shot: what the cue ball hit and which balls fell (0 is the cue ball).
+	/// The table's part for one shot: it flags a hit and a fallen cue ball (0), reports each fallen ball,
+	/// then ends the shot.
 	/// </summary>
 	protected static void Shot(bool hit, params int[] fallen)
 	{
-		ChallengeModeManager.noBallsHit = !hit;
-		ChallengeModeManager.whiteDown = Array.IndexOf(fallen, 0) >= 0;
+		if (hit)
+			ChallengeModeManager.noBallsHit = false;
+		if (Array.IndexOf(fallen, 0) >= 0)
+			ChallengeModeManager.whiteDown = true;
 		foreach (int ball in fallen)
 			ChallengeModeManager.OnBallIsOut(ball);
 		ChallengeModeManager.OnAfterShot();

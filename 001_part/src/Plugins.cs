@@ -8,7 +8,7 @@ public class AdMobAndroidManager : AbstractManager
 	public static event Action<string> interstitialFailedToReceiveAdEvent;
 	public static event Action interstitialDismissingScreenEvent;
 
-	void interstitialReceivedAd(string empty)
+	public void interstitialReceivedAd(string empty)
 	{
 		if(interstitialReceivedAdEvent != null)
 		{
@@ -16,7 +16,7 @@ public class AdMobAndroidManager : AbstractManager
 		}
 	}
 
-	void interstitialFailedToReceiveAd(string error)
+	public void interstitialFailedToReceiveAd(string error)
 	{
 		if(interstitialFailedToReceiveAdEvent != null)
 		{
@@ -24,7 +24,7 @@ public class AdMobAndroidManager : AbstractManager
 		}
 	}
 
-	void interstitialDismissingScreen(string empty)
+	public void interstitialDismissingScreen(string empty)
 	{
 		if(interstitialDismissingScreenEvent != null)
 		{
