@@ -4,6 +4,16 @@ using Xunit;
 
 public class ChallengeTests : HostTest
 {
+	/// <summary>
+	/// The menu picks the set, then the table scene loads.
+	/// </summary>
+	static void StartSet(int set)
+	{
+		Program.BuildMenu();
+		GameManager.mainMenu.gameObject.SendMessage("SelectSet", set);
+		Program.BuildTable();
+	}
+
 	[Fact]
 	public void ChallengeFileIsRead()
 	{
@@ -103,9 +113,7 @@ public class ChallengeTests : HostTest
 	[Fact]
 	public void WinSavesAndContinuesToTheNextThenBackToTheMenu()
 	{
-		Program.BuildMenu();
-		GameManager.mainMenu.gameObject.SendMessage("SelectSet", 0);
-		Program.BuildTable();
+		StartSet(0);
 
 		Shot(true, 1, 2);
 		Assert.True(ChallengeModeManager.CheckChallengeEnabled(0, 1));
@@ -121,9 +129,7 @@ public class ChallengeTests : HostTest
 	[Fact]
 	public void LossRestartsTheChallengeOrGoesToTheMenu()
 	{
-		Program.BuildMenu();
-		GameManager.mainMenu.gameObject.SendMessage("SelectSet", 1);
-		Program.BuildTable();
+		StartSet(1);
 
 		Shot(true, 1);
 		Shot(false);
@@ -141,9 +147,7 @@ public class ChallengeTests : HostTest
 	[Fact]
 	public void BackKeyOpensTheGameMenu()
 	{
-		Program.BuildMenu();
-		GameManager.mainMenu.gameObject.SendMessage("SelectSet", 0);
-		Program.BuildTable();
+		StartSet(0);
 
 		Input.keyPressed = KeyCode.Escape;
 		Program.Frame();
