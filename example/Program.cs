@@ -65,6 +65,39 @@ public static class Program
 		Frame();
 	}
 
+	/// <summary>
+	/// Presses at the first x, drags through the others, releases at the last, then lets 60 frames run.
+	/// </summary>
+	public static void Drag(GameObject target, params float[] xs)
+	{
+		Touch(target, "OnMouseDown", xs[0]);
+		for (int i = 1; i < xs.Length; i++)
+			Touch(target, "OnMouseDrag", xs[i]);
+		Touch(target, "OnMouseUp", xs[xs.Length - 1]);
+		for (int frame = 0; frame < 60; frame++)
+			Frame();
+	}
+
+	public static void Click(string button)
+	{
+		GameObject.Find(button).SendMessage("OnMouseUpAsButton");
+	}
+
+	/// <summary>
+	/// The table's part for one shot: it flags a hit and a fallen cue ball (0), reports each fallen ball,
+	/// then ends the shot.
+	/// </summary>
+	public static void Shot(bool hit, params int[] fallen)
+	{
+		if (hit)
+			ChallengeModeManager.noBallsHit = false;
+		if (Array.IndexOf(fallen, 0) >= 0)
+			ChallengeModeManager.whiteDown = true;
+		foreach (int ball in fallen)
+			ChallengeModeManager.OnBallIsOut(ball);
+		ChallengeModeManager.OnAfterShot();
+	}
+
 	public static DivisionSwipe BuildMenu()
 	{
 		int from = scene.Count;
@@ -151,12 +184,7 @@ public static class Program
 		Say("Menu: " + swipe.Cards.Length + " challenge sets, " + GameObject.Find("Coins").GetComponent<TextMesh>().text + " coins");
 
 		Say("Drag the carousel to the left");
-		Touch(swipe.gameObject, "OnMouseDown", 0.6f);
-		for (float x = 0.55f; x > 0.42f; x -= 0.05f)
-			Touch(swipe.gameObject, "OnMouseDrag", x);
-		Touch(swipe.gameObject, "OnMouseUp", 0.45f);
-		for (int frame = 0; frame < 60; frame++)
-			Frame();
+		Drag(swipe.gameObject, 0.6f, 0.55f, 0.5f, 0.45f);
 		int picked = (int)-swipe.actualPosition;
 		Say("Carousel stopped at card " + (picked + 1) + " of " + swipe.Cards.Length + "; tap it to pick set " + picked);
 		DivisionCard card = swipe.Cards[picked];
@@ -170,21 +198,19 @@ public static class Program
 		for (int ball = 1; ball < ChallengeModeManager.GetBallsCount() && !popup.gameObject.activeSelf; ball++)
 		{
 			Say("Shot: the cue ball hits ball " + ball + ", which falls");
-			ChallengeModeManager.noBallsHit = false;
-			ChallengeModeManager.OnBallIsOut(ball);
-			ChallengeModeManager.OnAfterShot();
+			Shot(true, ball);
 		}
 		Say("Popup: " + popup.title.text + " [" + popup.continueText.text + "] [Menu]; click " + popup.continueText.text);
-		GameObject.Find("Continue").SendMessage("OnMouseUpAsButton");
+		Click("Continue");
 
 		SayChallenge();
 		while (!popup.gameObject.activeSelf)
 		{
 			Say("Shot: the cue ball hits nothing");
-			ChallengeModeManager.OnAfterShot();
+			Shot(false);
 		}
 		Say("Popup: " + popup.title.text + " [" + popup.continueText.text + "] [Menu]; click Menu");
-		GameObject.Find("Menu").SendMessage("OnMouseUpAsButton");
+		Click("Menu");
 		Say("Level " + Application.loadedLevel + ", main menu shown: " + GameManager.mainMenu.gameObject.activeSelf);
 	}
 }

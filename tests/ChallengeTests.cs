@@ -48,11 +48,11 @@ public class ChallengeTests : HostTest
 		ChallengeModeManager.LoadChallenge(0, 0);
 		PopupController popup = Program.BuildTable();
 
-		Shot(false);
+		Program.Shot(false);
 		Assert.Equal("1", PrizeShotsGUIManager.instance.shotsText.text);
-		Shot(true, 1);
+		Program.Shot(true, 1);
 		Assert.False(popup.gameObject.activeSelf);
-		Shot(true, 2);
+		Program.Shot(true, 2);
 		Assert.Equal(1, ChallengeModeManager.GetShotsCount());
 		Assert.Equal("You Win!", popup.title.text);
 		Assert.False(PrizeShotsGUIManager.instance.shotsText.gameObject.activeSelf);
@@ -66,12 +66,12 @@ public class ChallengeTests : HostTest
 		ChallengeModeManager.ResetSettings();
 		ChallengeModeManager.RegisterChallenge(Challenge.Load(new TextAsset("_0CH\nBallAmount 3\nMovesAmount 4")));
 
-		Shot(true);
+		Program.Shot(true);
 		Assert.Equal(3, ChallengeModeManager.GetShotsCount());
-		Shot(true, 0);
+		Program.Shot(true, 0);
 		Assert.Equal(1, ChallengeModeManager.GetShotsCount());
 		Assert.False(popup.gameObject.activeSelf);
-		Shot(false);
+		Program.Shot(false);
 		Assert.True(popup.gameObject.activeSelf);
 		Assert.Equal("You Lose!", popup.title.text);
 		Assert.Equal("Play Again", popup.continueText.text);
@@ -90,7 +90,7 @@ public class ChallengeTests : HostTest
 		Assert.Equal(4, ChallengeModeManager.GetBallsCount());
 		Assert.Equal(new Vector3(1.2f, 0, 3.6f), ChallengeModeManager.GetBallPosition(3));
 		ChallengeModeManager.ResetSettings();
-		Shot(false);
+		Program.Shot(false);
 		Assert.Equal(5, ChallengeModeManager.GetShotsCount());
 	}
 
@@ -115,12 +115,12 @@ public class ChallengeTests : HostTest
 	{
 		StartSet(0);
 
-		Shot(true, 1, 2);
+		Program.Shot(true, 1, 2);
 		Assert.True(ChallengeModeManager.CheckChallengeEnabled(0, 1));
-		Click("Continue");
+		Program.Click("Continue");
 		Assert.Equal(4, ChallengeModeManager.GetBallsCount());
-		Shot(true, 1, 2, 3);
-		Click("Continue");
+		Program.Shot(true, 1, 2, 3);
+		Program.Click("Continue");
 		Assert.True(GameManager.mainMenu.gameObject.activeSelf);
 		Assert.True(GameManager.mainMenu.challengeMenu.activeSelf);
 		Assert.Equal(0, Application.loadedLevel);
@@ -131,15 +131,15 @@ public class ChallengeTests : HostTest
 	{
 		StartSet(1);
 
-		Shot(true, 1);
-		Shot(false);
-		Shot(false);
-		Click("Continue");
+		Program.Shot(true, 1);
+		Program.Shot(false);
+		Program.Shot(false);
+		Program.Click("Continue");
 		Assert.Equal(4, ChallengeModeManager.GetShotsCount());
 		Assert.Equal(1, Application.loadedLevel);
-		Shot(false);
-		Shot(false);
-		Click("Menu");
+		Program.Shot(false);
+		Program.Shot(false);
+		Program.Click("Menu");
 		Assert.True(GameManager.mainMenu.gameObject.activeSelf);
 		Assert.Equal(0, Application.loadedLevel);
 	}

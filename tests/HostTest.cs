@@ -39,24 +39,4 @@ public abstract class HostTest : IDisposable
 	{
 		log.GetStringBuilder().Clear();
 	}
-
-	/// <summary>
-	/// The table's part for one shot: it flags a hit and a fallen cue ball (0), reports each fallen ball,
-	/// then ends the shot.
-	/// </summary>
-	protected static void Shot(bool hit, params int[] fallen)
-	{
-		if (hit)
-			ChallengeModeManager.noBallsHit = false;
-		if (Array.IndexOf(fallen, 0) >= 0)
-			ChallengeModeManager.whiteDown = true;
-		foreach (int ball in fallen)
-			ChallengeModeManager.OnBallIsOut(ball);
-		ChallengeModeManager.OnAfterShot();
-	}
-
-	protected static void Click(string button)
-	{
-		GameObject.Find(button).SendMessage("OnMouseUpAsButton");
-	}
 }

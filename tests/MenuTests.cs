@@ -3,22 +3,12 @@ using Xunit;
 
 public class MenuTests : HostTest
 {
-	static void Drag(DivisionSwipe swipe, params float[] xs)
-	{
-		Program.Touch(swipe.gameObject, "OnMouseDown", xs[0]);
-		for (int i = 1; i < xs.Length; i++)
-			Program.Touch(swipe.gameObject, "OnMouseDrag", xs[i]);
-		Program.Touch(swipe.gameObject, "OnMouseUp", xs[xs.Length - 1]);
-		for (int frame = 0; frame < 60; frame++)
-			Program.Frame();
-	}
-
 	[Fact]
 	public void DragAndTapStartsTheSecondSetAtItsLatestOpenChallenge()
 	{
 		SecurePrefs.SetInt("zensazo.pool10.set.3challenge.1", 1);
 		DivisionSwipe swipe = Program.BuildMenu();
-		Drag(swipe, 0.6f, 0.55f);
+		Program.Drag(swipe.gameObject, 0.6f, 0.55f);
 		Assert.Equal(-1, swipe.actualPosition);
 
 		Program.Touch(swipe.Cards[1].gameObject, "OnMouseDown", 0.5f);
@@ -33,7 +23,7 @@ public class MenuTests : HostTest
 	{
 		DivisionSwipe swipe = Program.BuildMenu();
 		ClearLog();
-		Drag(swipe, 0.5f, 0.47f, 0.44f);
+		Program.Drag(swipe.gameObject, 0.5f, 0.47f, 0.44f);
 
 		Assert.Equal(0, swipe.actualPosition);
 		Assert.Equal(0, swipe.Cards[0].transform.localPosition.x);
@@ -107,7 +97,7 @@ public class MenuTests : HostTest
 		ButtonConnectToServer button = Program.Add<ButtonConnectToServer>("Pause");
 		button.messageTo = GameMenu.instance.gameObject;
 		button.message = "GetMenu";
-		Click("Pause");
+		Program.Click("Pause");
 		Assert.True(GameMenu.instance.menu.activeSelf);
 	}
 
