@@ -38,7 +38,8 @@ public static class Program
 	}
 
 	/// <summary>
-	/// One frame: Update on every live, active object, then this frame's input is over.
+	/// One frame: Update on every live, active object, then a step of each coroutine, then this frame's
+	/// input is over.
 	/// </summary>
 	public static void Frame()
 	{
@@ -49,6 +50,7 @@ public static class Program
 			if (gameObject && gameObject.activeSelf)
 				gameObject.SendMessage("Update", null, SendMessageOptions.DontRequireReceiver);
 		}
+		MonoBehaviour.StepCoroutines();
 		Input.mouseButtonReleased = -1;
 		Input.keyPressed = KeyCode.None;
 	}

@@ -28,6 +28,17 @@ public class MenuTests : HostTest
 		Assert.Equal(0, swipe.actualPosition);
 		Assert.Equal(0, swipe.Cards[0].transform.localPosition.x);
 		Assert.Equal(1, Logged("PlayOneShot(click)"));
+
+		// A touch during the snap holds the cards where it caught them.
+		Program.Touch(swipe.gameObject, "OnMouseDown", 0.5f);
+		Program.Touch(swipe.gameObject, "OnMouseDrag", 0.44f);
+		Program.Touch(swipe.gameObject, "OnMouseDrag", 0.44f);
+		Program.Touch(swipe.gameObject, "OnMouseUp", 0.44f);
+		float caught = swipe.actualPosition;
+		Program.Touch(swipe.gameObject, "OnMouseDown", 0.44f);
+		for (int frame = 0; frame < 10; frame++)
+			Program.Frame();
+		Assert.Equal(caught, swipe.actualPosition);
 	}
 
 	[Fact]

@@ -67,6 +67,7 @@ public class DivisionSwipe : MonoBehaviour
 		}
 		else if (kick != 0 && !onTouch)
 		{
+			kick = 0;
 			StartCoroutine(SetAtNearest());
 		}
 
@@ -98,7 +99,7 @@ public class DivisionSwipe : MonoBehaviour
 
 	public void OnTouchDown1()
 	{
-		StopCoroutine("SetAtNearest");
+		StopAllCoroutines();
 		kick = 0;
 		time = Time.time;
 		onTouch = true;

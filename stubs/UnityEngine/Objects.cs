@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's scene objects (UnityEngine): a plain replacement with only the members
-// this game's scripts call, so they build and run outside the engine. There are no frames, physics or
-// rendering: the host (example/, tests/) builds the objects and sends Awake, Update and touches itself.
+// this game's scripts call, so they build and run outside the engine. There are no physics or rendering,
+// and no frames but the host's: the host (example/, tests/) builds the objects and sends Awake, Update,
+// the coroutines' steps and touches itself.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -168,22 +169,32 @@ namespace UnityEngine
 
 	public class MonoBehaviour : Behaviour
 	{
+		static readonly List<KeyValuePair<MonoBehaviour, IEnumerator>> running = new List<KeyValuePair<MonoBehaviour, IEnumerator>>();
+
 		/// <summary>
-		/// With no frames, the routine runs to its end at once, so there is nothing left to stop.
+		/// The routine runs to its first yield at once; each later frame of the host runs one more step.
 		/// </summary>
 		public void StartCoroutine(IEnumerator routine)
 		{
-			while (routine.MoveNext())
-			{
-			}
-		}
-
-		public void StopCoroutine(string methodName)
-		{
+			if (routine.MoveNext())
+				running.Add(new KeyValuePair<MonoBehaviour, IEnumerator>(this, routine));
 		}
 
 		public void StopAllCoroutines()
 		{
+			running.RemoveAll(r => r.Key == this);
+		}
+
+		/// <summary>
+		/// The host calls this once a frame, after Update: each routine running then takes one step.
+		/// </summary>
+		public static void StepCoroutines()
+		{
+			foreach (KeyValuePair<MonoBehaviour, IEnumerator> r in running.ToArray())
+			{
+				if (running.Contains(r) && !r.Value.MoveNext())
+					running.Remove(r);
+			}
 		}
 	}
 
