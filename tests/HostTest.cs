@@ -19,6 +19,7 @@ public abstract class HostTest : IDisposable
 	protected HostTest()
 	{
 		PlayerPrefs.DeleteAll();
+		Program.scene.ForEach(UnityEngine.Object.Destroy);
 		Program.scene.Clear();
 		Screen.width = 1280;
 		Screen.height = 720;

@@ -57,6 +57,28 @@ public class PluginTests : HostTest
 	}
 
 	[Fact]
+	public void FailedInGameAdLeavesNoHandlerToShowTheNextTwice()
+	{
+		// Earlier play may have left an ad ready and a prompt queued: both are spent first.
+		AdManager.canShowAd = true;
+		AdMobUniversal.RequestInterstitial("");
+		AdManager.showNow = false;
+		AdManager.TryShowAd();
+		// With the plugin's manager away, the request stays pending until it fails.
+		GameObject manager = GameObject.Find("AdMobAndroidManager");
+		manager.SetActive(false);
+		AdManager.showNow = true;
+		AdManager.TryShowAd();
+		manager.SetActive(true);
+		manager.SendMessage("interstitialFailedToReceiveAd", "no fill");
+		ClearLog();
+
+		AdManager.showNow = true;
+		AdManager.TryShowAd();
+		Assert.Equal(1, Logged("displayInterstital()"));
+	}
+
+	[Fact]
 	public void AdMobInitsOnceAndPassesCalls()
 	{
 		int received = 0;

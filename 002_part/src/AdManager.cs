@@ -122,6 +122,8 @@ public class AdManager : MonoBehaviour
 	static void onAdFailed(string msg)
 	{
 		Debug.Log ("Interstitial failed: " + msg);
+		AdMobUniversal.InterstitialReceivedEvent -= onShowAd;
+		AdMobUniversal.InterstitialReceiveFailedEvent -= onAdFailed;
 	}
 
 	static void onShowAd()
@@ -133,6 +135,7 @@ public class AdManager : MonoBehaviour
 			adCounter = 2;
 		}
 		AdMobUniversal.InterstitialReceivedEvent -= onShowAd;
+		AdMobUniversal.InterstitialReceiveFailedEvent -= onAdFailed;
 	}
 
 	public static void ShowBanner()
