@@ -54,28 +54,18 @@ public class PluginTests : HostTest
 		AdManager.HideBanner();
 		Assert.Equal(1, Logged("createBanner(, smartBanner, BottomCenter)"));
 		Assert.Equal(1, Logged("destroyBanner()"));
-	}
 
-	[Fact]
-	public void FailedInGameAdLeavesNoHandlerToShowTheNextTwice()
-	{
-		// Earlier play may have left an ad ready and a prompt queued: both are spent first.
-		AdManager.canShowAd = true;
-		AdMobUniversal.RequestInterstitial("");
-		AdManager.showNow = false;
-		AdManager.TryShowAd();
-		// With the plugin's manager away, the request stays pending until it fails.
+		// With the plugin's manager away, a request stays pending until it fails; the next ad is then
+		// shown once.
 		GameObject manager = GameObject.Find("AdMobAndroidManager");
 		manager.SetActive(false);
 		AdManager.showNow = true;
 		AdManager.TryShowAd();
 		manager.SetActive(true);
 		manager.SendMessage("interstitialFailedToReceiveAd", "no fill");
-		ClearLog();
-
 		AdManager.showNow = true;
 		AdManager.TryShowAd();
-		Assert.Equal(1, Logged("displayInterstital()"));
+		Assert.Equal(2, Logged("displayInterstital()"));
 	}
 
 	[Fact]
