@@ -33,14 +33,14 @@ public static class Notifications
 
 	private static void CreateNotificationNextWeekday(DayOfWeek day, int hour, int id = 0)
 	{
-		DateTime dateTime = Notifications.NearestDay(day, hour);
+		DateTime dateTime = NearestDay(day, hour);
 		// A slot under twelve hours away, or already past today, moves a week on, so the first
 		// reminder never fires straight away.
 		if ((dateTime - DateTime.Now).TotalHours < 12.0)
 		{
 			dateTime = dateTime.AddDays(7.0);
 		}
-		Notifications.CreateNotification(dateTime, Notifications.defaultTitle, Notifications.defaultMessage, id);
+		CreateNotification(dateTime, defaultTitle, defaultMessage, id);
 	}
 
 	private static void CreateNotification(DateTime date, string title, string message, int id = 0)
@@ -54,8 +54,8 @@ public static class Notifications
 		DateTime now = DateTime.Now;
 		// Adding 7 before the modulo keeps the day offset in 0..6, e.g. Wednesday(3) from
 		// Friday(5) gives 5; without it the result is negative.
-		int num = (int)(dayOfWeek - now.DayOfWeek + 7) % 7;
-		DateTime dateTime = now.AddDays((double)num);
+		int daysAhead = (dayOfWeek - now.DayOfWeek + 7) % 7;
+		DateTime dateTime = now.AddDays(daysAhead);
 		return new DateTime(dateTime.Year, dateTime.Month, dateTime.Day, hour, 0, 0, 0, dateTime.Kind);
 	}
 }
