@@ -147,9 +147,9 @@ public static class AdMobUniversal
 	}
 	
 	/// <summary>
-	/// Despite the name, this returns the screen diagonal in inches. A dpi of 0 means the device
-	/// did not report it, so 170 is assumed to avoid dividing by zero. Example: 1920x1080 at 320
-	/// dpi gives 6 x 3.375 in, a diagonal of about 6.88.
+	/// Returns the screen diagonal in inches. A dpi of 0 means the device did not report it, so 170 is
+	/// assumed to avoid dividing by zero. Example: 1920x1080 at 320 dpi gives 6 x 3.375 in, a diagonal
+	/// of about 6.88.
 	/// </summary>
 	private static float GetScreenInchSize()
 	{
@@ -161,10 +161,10 @@ public static class AdMobUniversal
 	
 		float height = Screen.height / dpi;
 		float width = Screen.width / dpi;
-		float widthInInches = (Mathf.Sqrt(Mathf.Pow(height, 2) + Mathf.Pow(width, 2)));
-		Debug.Log("widthInInches = " + widthInInches);
+		float diagonalInInches = Mathf.Sqrt(Mathf.Pow(height, 2) + Mathf.Pow(width, 2));
+		Debug.Log("diagonalInInches = " + diagonalInInches);
 	
-		return widthInInches;
+		return diagonalInInches;
 	}
 	
 	/// <summary>
@@ -173,13 +173,7 @@ public static class AdMobUniversal
 	/// </summary>
 	private static bool CanFitTabletBanner()
 	{
-		bool fits = false;
-		if (Screen.width > 728) 
-		{
-			fits = true;
-		}
-		
-		return fits;
+		return Screen.width > 728;
 	}
 
 	private static AdMobAdPlacement AdPosToPlatformSpecific(AdMobAdPos adPos)
@@ -223,9 +217,7 @@ public static class RatingAndroid
 	
 	public static bool Show()
 	{
-		bool output = false;
-		output = pluginClass.CallStatic<bool>("_show");
-		return output;
+		return pluginClass.CallStatic<bool>("_show");
 	}
 	
 	public static void SetCallbackName(string name)
@@ -315,8 +307,7 @@ public static class NotificationsAndroid
 		// Sets startTime to the epoch shifted by the local UTC offset, so a local DateTime minus
 		// startTime gives UTC epoch milliseconds. Example: at UTC+2, a local 12:00 becomes the
 		// millis for 10:00 UTC. The offset is read only once per run.
-		DateTime start = new DateTime(1970, 1, 1);
-		startTime = start.AddHours((System.DateTime.Now - System.DateTime.UtcNow).TotalHours);
+		startTime = new DateTime(1970, 1, 1).AddHours((DateTime.Now - DateTime.UtcNow).TotalHours);
 	}
 	
 	public static void Init()
