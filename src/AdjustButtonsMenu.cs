@@ -16,20 +16,20 @@ public class AdjustButtonsMenu : MonoBehaviour
 		// the cue cannot be turned.
 		if ((ServerController.serverController && !ServerController.serverController.isMyQueue) || (VsAIModeManager.vsAImode && VsAIModeManager.aiControl))
 		{
-			AdjustButtonsMenu.adjusting = false;
+			adjusting = false;
 			return;
 		}
-		AdjustButtonsMenu.adjusting = true;
+		adjusting = true;
 	}
 
 	void AdjustL()
 	{
 		if ((ServerController.serverController && !ServerController.serverController.isMyQueue) || (VsAIModeManager.vsAImode && VsAIModeManager.aiControl))
 		{
-			AdjustButtonsMenu.adjusting = false;
+			adjusting = false;
 			return;
 		}
-		if (!AdjustButtonsMenu.adjusting)
+		if (!adjusting)
 			return;
 
 		Debug.Log ("AdjustL");
@@ -40,11 +40,11 @@ public class AdjustButtonsMenu : MonoBehaviour
 
 	void AdjustR()
 	{
-		if (!AdjustButtonsMenu.adjusting)
+		if (!adjusting)
 			return;
 		if ((ServerController.serverController && !ServerController.serverController.isMyQueue) || (VsAIModeManager.vsAImode && VsAIModeManager.aiControl))
 		{
-			AdjustButtonsMenu.adjusting = false;
+			adjusting = false;
 			return;
 		}
 
@@ -56,19 +56,19 @@ public class AdjustButtonsMenu : MonoBehaviour
 	void ButtonUp()
 	{
 		Debug.Log ("AdjustStop");
-		if (!AdjustButtonsMenu.adjusting)
+		if (!adjusting)
 			return;
 		
-		AdjustButtonsMenu.adjusting = false;
+		adjusting = false;
 	}
 
 	void Update()
 	{
 		// Any mouse release ends adjusting, even with no ButtonUp, and also clears the cue's own
 		// adjusting flag.
-		if (AdjustButtonsMenu.adjusting && Input.GetMouseButtonUp(0))
+		if (adjusting && Input.GetMouseButtonUp(0))
 		{
-			AdjustButtonsMenu.adjusting = false;
+			adjusting = false;
 			CueController.cueAdjusting = false;
 		}
 	}

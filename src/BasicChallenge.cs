@@ -75,7 +75,7 @@ public class BasicChallenge : Challenge
     public static Challenge LoadChallenge(TextAsset challengeInfo)
     {
         // A wrong header is only logged, and parsing continues.
-        if (challengeInfo.text.Substring(0, 4) != BasicChallenge.magic)
+        if (challengeInfo.text.Substring(0, 4) != magic)
         {
             Debug.LogError(challengeInfo.name + " is not valid BasicChallenge description file!");
         }
