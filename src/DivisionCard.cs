@@ -24,8 +24,8 @@ public class DivisionCard : MonoBehaviour
 	{
 
 		// Full colour needs the animated flag, not just the unlocked flag.
-		bool state = PlayerPrefs.GetInt("DivisionAnimated_" + Division.ToString(), 0) == 1;
-		if (state)
+		bool animated = PlayerPrefs.GetInt("DivisionAnimated_" + Division.ToString(), 0) == 1;
+		if (animated)
 		{			
 			Unlock();
 		}		
@@ -42,12 +42,11 @@ public class DivisionCard : MonoBehaviour
 	
 	public void UnlockAnimationCheck()
 	{
-		bool state = PlayerPrefs.GetInt("DivisionUnlocked_" + Division.ToString(), 0) == 1;
-		// True while the animated flag is still 0. Setting it to 1 makes this happen once per
-		// division.
-		bool alreadyShown = PlayerPrefs.GetInt("DivisionAnimated_" + Division.ToString(), 0) == 0;
+		bool unlocked = PlayerPrefs.GetInt("DivisionUnlocked_" + Division.ToString(), 0) == 1;
+		// Setting the animated flag to 1 makes this happen once per division.
+		bool notAnimatedYet = PlayerPrefs.GetInt("DivisionAnimated_" + Division.ToString(), 0) == 0;
 		
-		if (state && alreadyShown)
+		if (unlocked && notAnimatedYet)
 		{
 			
 			PlayerPrefs.SetInt("DivisionAnimated_" + Division.ToString(), 1);
